@@ -125,9 +125,7 @@ public class GameOverUI : MonoBehaviour {
         while (true) {
             yield return new WaitForSeconds(0.95f);
             --continue_time_value;
-            // Only the Korean text is updated each tick; the English one is touched only when the
-            // count reaches zero.
-            continue_time_disp.text = "" + continue_time_value;
+            (GameMgr.instance.language_korean ? continue_time_disp : continue_time_disp_eng).text = "" + continue_time_value;
             if (continue_time_value == 0)
             {
                 continue_time_out = true;
@@ -277,9 +275,7 @@ public class GameOverUI : MonoBehaviour {
         foreach (GameObject obj in BGM) {
             Destroy(obj, 0f);
         }
-        // sound_off holds the inverse of its name here: false after muting, true after unmuting,
-        // and over_ui_disappear shows the "sound on" button when it is true.
-        GameMgr.instance.sound_off = false;
+        GameMgr.instance.sound_off = true;
 
         button_reset();
 
@@ -302,7 +298,7 @@ public class GameOverUI : MonoBehaviour {
 
         // 사운드 켜기
         sound_click_play();
-        GameMgr.instance.sound_off = true;
+        GameMgr.instance.sound_off = false;
 
         button_reset();
 
@@ -364,11 +360,11 @@ public class GameOverUI : MonoBehaviour {
 
         if (GameMgr.instance.sound_off) {
             if (GameMgr.instance.language_korean) {
-                sound.gameObject.SetActive(true);
-                sound_off.gameObject.SetActive(false);
+                sound.gameObject.SetActive(false);
+                sound_off.gameObject.SetActive(true);
             } else {
-                sound_eng.gameObject.SetActive(true);
-                sound_off_eng.gameObject.SetActive(false);
+                sound_eng.gameObject.SetActive(false);
+                sound_off_eng.gameObject.SetActive(true);
             }
         }
     }
