@@ -125,7 +125,7 @@ public static class Scenes {
             ui.rain.AddComponent<Animator>();
         }
         wire(ui, canvas, "pause_button:pause best_score backup_score_disp bgm_backup");
-        wire(ui, canvas, "backup_crash_effect", false);
+        wire(ui, canvas, "backup_crash_effect", false)[0].AddComponent<CFX_AutoStopLoopedEffect>();
         wire(ui, wire(ui, canvas, "pause_ui", false)[0], "pause_off_button pause_off_second");
         button(ui.pause_off_button, ui, "pause_off");
         ui.pause_off_second.enabled = false;

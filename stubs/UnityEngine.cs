@@ -66,7 +66,7 @@ namespace UnityEngine
                 Engine.activation(this, value);
             }
         }
-        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
+        public T GetComponent<T>() => transform is T t ? t : components.OfType<T>().FirstOrDefault();
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type type)
         {
