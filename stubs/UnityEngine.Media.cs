@@ -171,10 +171,8 @@ namespace UnityEngine
 
     public class LocalUser
     {
-        public bool authenticated { get; private set; }
         public void Authenticate(Action<bool> callback)
         {
-            authenticated = true;
             Console.WriteLine("sign-in: local player signed in");
             callback(true);
         }

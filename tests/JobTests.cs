@@ -409,7 +409,7 @@ public class JobTests : Game {
     }
 
     [Fact]
-    public void game_over_share_and_options() {
+    public void game_over_share_options_and_leaderboard() {
         to_level("impossible");
         mgr.score = 3;
         crash();
@@ -418,6 +418,8 @@ public class JobTests : Game {
         Program.press("option");
         Assert.True(shown("option_panel"));
         Assert.False(shown("game_over_panel"));
+        Program.press("rank");
+        Assert.Matches("sign-in: local player signed in\\s+leaderboard: shown", printed());
         Program.back();
         Engine.frame();
         Assert.True(shown("game_over_panel"));
