@@ -77,17 +77,16 @@ public static class Program {
     // 씬 이름, 보이는 오브젝트와 위치, 텍스트
     public static void look() {
         Console.WriteLine("scene: " + SceneManager.scene_name);
-        // 꺼진 이미지나 텍스트는 화면에 보이지 않음
-        foreach (GameObject o in Engine.objects.Where(o => o.activeInHierarchy && (o.GetComponent<Graphic>() == null || o.GetComponent<Graphic>().enabled))) {
+        foreach (GameObject o in Engine.objects.Where(o => o.activeInHierarchy)) {
             int depth = 0;
             for (Transform t = o.transform.parent; t != null; t = t.parent) {
                 depth++;
             }
             Vector3 at = o.transform.position;
-            Text text = o.GetComponent<Text>();
+            Graphic graphic = o.GetComponent<Graphic>();
             Button button = o.GetComponent<Button>();
             Console.WriteLine(new string(' ', 2 * depth + 2) + o.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", at.x, at.y)
-                + (text != null ? " \"" + text.text + "\"" : "")
+                + (graphic != null && !graphic.enabled ? " [hidden]" : graphic is Text text ? " \"" + text.text + "\"" : "")
                 + (button != null && !button.enabled ? " [off]" : ""));
         }
     }
