@@ -57,6 +57,13 @@ public abstract class Game : IDisposable {
         Engine.run(0.1f);
     }
 
+    // A first start: the level button opens the tutorial.
+    protected static void to_tutorial() {
+        to_title(tutorial_done: false);
+        Program.press("normal");
+        Engine.frame();
+    }
+
     // The red car swipes into the yellow one's lane; the game-over screen opens a second later.
     protected static void crash() {
         Program.swipe("red_car", false);

@@ -224,9 +224,7 @@ public class JobTests : Game {
 
     [Fact]
     public void tutorial_finishes_when_the_yellow_car_reaches_lane_two() {
-        to_title(tutorial_done: false);
-        Program.press("normal");
-        Engine.frame();
+        to_tutorial();
         Program.swipe("yellow_car", true);
         Engine.run(0.5f);
         Assert.Equal(2, find<CarCtrl>("yellow_car").line);

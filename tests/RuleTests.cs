@@ -22,9 +22,7 @@ public class RuleTests : Game {
 
     [Fact]
     public void swipes_are_ignored_during_a_pause_and_right_swipes_in_the_tutorial() {
-        to_title(tutorial_done: false);
-        Program.press("normal");
-        Engine.frame();
+        to_tutorial();
         Program.swipe("yellow_car", false);
         Engine.run(0.5f);
         Assert.Equal(3, find<CarCtrl>("yellow_car").line);
@@ -83,9 +81,7 @@ public class RuleTests : Game {
 
     [Fact]
     public void the_title_music_is_never_played_twice() {
-        to_title(tutorial_done: false);
-        Program.press("normal");
-        Engine.frame();
+        to_tutorial();
         Assert.True(shown("title_bgm"));
         Program.swipe("yellow_car", true);
         Engine.run(2f);
