@@ -279,7 +279,7 @@ namespace UnityEngine
             {
                 call(script, "Update");
             }
-            foreach (var invoke in invokes.Where(i => i.at <= clock + 1e-6).ToList())
+            foreach (var invoke in invokes.Where(i => due(i.at)).ToList())
             {
                 invokes.Remove(invoke);
                 if (invoke.owner != null)
@@ -293,7 +293,7 @@ namespace UnityEngine
                 {
                     coroutines.Remove(coroutine);
                 }
-                else if (coroutine.stepped_frame != frame_count && coroutine.resume_at <= clock + 1e-6)
+                else if (coroutine.stepped_frame != frame_count && due(coroutine.resume_at))
                 {
                     step(coroutine);
                 }
@@ -307,7 +307,7 @@ namespace UnityEngine
                 }
             }
             Input.end_frame();
-            foreach (var d in doomed.Where(d => d.at <= clock + 1e-6).ToList())
+            foreach (var d in doomed.Where(d => due(d.at)).ToList())
             {
                 doomed.Remove(d);
                 kill(d.obj);
@@ -317,6 +317,9 @@ namespace UnityEngine
                 load(SceneManager.pending);
             }
         }
+
+        // Whether a time has come, allowing for the rounding of the frames' float steps.
+        static bool due(double at) => at <= clock + 1e-6;
 
         static bool live(Behaviour b, bool need_enabled = true) =>
             b != null && b.gameObject.activeInHierarchy && (b.enabled || !need_enabled);
