@@ -85,9 +85,11 @@ public static class Program {
             Vector3 at = o.transform.position;
             Graphic graphic = o.GetComponent<Graphic>();
             Button button = o.GetComponent<Button>();
+            ParticleSystem effect = o.GetComponent<ParticleSystem>();
             Console.WriteLine(new string(' ', 2 * depth + 2) + o.name + string.Format(CultureInfo.InvariantCulture, " ({0:0.##}, {1:0.##})", at.x, at.y)
                 + (graphic != null && !graphic.enabled ? " [hidden]" : graphic is Text text ? " \"" + text.text + "\"" : "")
-                + (button != null && !button.enabled ? " [off]" : ""));
+                + (button != null && !button.enabled ? " [off]" : "")
+                + (effect != null && !effect.isPlaying ? " [stopped]" : ""));
         }
     }
 }

@@ -151,6 +151,7 @@ public class GameOverUI : MonoBehaviour {
 
         GameMgr.instance.game_over = false;
         GameMgr.instance.game_set = false;
+        GameMgr.instance.is_continue = false;
 
         // Levels 1 to 4 map to the four play scenes; any other value loads nothing, yet the flags
         // above are already cleared.

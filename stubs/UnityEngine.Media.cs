@@ -160,6 +160,14 @@ namespace UnityEngine
                 Console.WriteLine("sound: " + clip.name + (loop ? " (loop)" : ""));
             }
         }
+        // Plays on awake: a source with a clip plays again each time it is switched on.
+        internal override void on_enable()
+        {
+            if (clip != null)
+            {
+                Play();
+            }
+        }
     }
 
     /// <summary>The device's game-services sign-in and leaderboard: a local player signs in.</summary>

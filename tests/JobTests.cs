@@ -129,10 +129,10 @@ public class JobTests : Game {
         Assert.Equal("Title", scene);
         Program.press("option");
         Assert.True(shown("sound_state_off"));
+        int on = mark();
         Program.press("sound_state_off");
         Assert.False(mgr.sound_off);
-        Assert.True(shown("title_bgm"));
-        int on = mark();
+        Assert.Contains("sound: title_bgm (loop)", printed(on));
         Program.press("review");
         Assert.Contains("sound: click", printed(on));
     }
@@ -470,6 +470,24 @@ public class JobTests : Game {
         Engine.run(8 * 0.95f);
         Assert.False(find<Text>("continue_time_disp_eng").enabled);
         Assert.False(find<Button>("continue__eng").enabled);
+    }
+
+    [Fact]
+    public void a_retry_after_a_continued_run_gets_its_own_continue() {
+        to_level("impossible");
+        crash();
+        Program.press("continue_");
+        Engine.run(3.1f);
+        crash();
+        Program.press("retry");
+        Engine.frame();
+        mgr.score = 5;
+        crash();
+        Program.press("continue_");
+        Engine.frame();
+        Assert.Equal("Impossible", scene);
+        Assert.False(shown("game_over_ui"));
+        Assert.Equal(5, mgr.score);
     }
 
     [Fact]
