@@ -17,9 +17,9 @@ public class BackGroundRoll : MonoBehaviour
         // enemies moving at the same rate.
         if (!GameMgr.instance.timescale_state)
         {
-            // Moves a fixed distance per frame rather than per second, so scroll speed depends on
+            // speed is a distance per sixtieth of a second, so scrolling keeps its pace at any
             // frame rate.
-            this.transform.Translate(0f, 0f - GameMgr.instance.speed, 0f);
+            this.transform.Translate(0f, 0f - GameMgr.instance.speed * 60f * Time.deltaTime, 0f);
         }
     }
     /// <summary>

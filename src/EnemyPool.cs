@@ -216,7 +216,8 @@ public class EnemyPool : MonoBehaviour
         }
     }
     /// <summary>
-    /// Every level_up_time seconds, spawning speeds up by 0.2 s and speed rises by 0.015.
+    /// Every level_up_time seconds, spawning speeds up by 0.2 s, down to 0.2 s, and speed rises by
+    /// 0.015.
     /// </summary>
     private IEnumerator level_up()
     {
@@ -227,9 +228,8 @@ public class EnemyPool : MonoBehaviour
             {
                 if (!GameMgr.instance.game_over)
                 {
-                    // There is no lower bound. From 1.0, create_time becomes 0 after five steps
-                    // and then negative, so WaitForSeconds returns almost at once.
-                    create_time -= 0.2f;
+                    // Stops at 0.2 s, so enemies never spawn every frame.
+                    create_time = Mathf.Max(create_time - 0.2f, 0.2f);
                     GameMgr.instance.speed += 0.015f;
                 }
 

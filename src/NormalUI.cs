@@ -47,6 +47,7 @@ public class NormalUI : MonoBehaviour {
         // 씬 넘어가면서 생겼던 BGM 오브젝트 전부 제거
         GameObject[] BGM = GameObject.FindGameObjectsWithTag("BGM");
         foreach (GameObject obj in BGM) {
+            obj.SetActive(false);       // so a continue's pause in this frame backs up none of them
             Destroy(obj, 0f);
         }
         GameMgr.instance.effect_processing = false;

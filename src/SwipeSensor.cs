@@ -60,8 +60,8 @@ public class SwipeSensor : MonoBehaviour
     }
     void touch_sensor()
     {
-        // Reads touch 0 even when only the mouse is held; GetTouch throws if there are no touches.
-        touch_position_v2 = Input.GetTouch(0).position;
+        // With no touches, the held mouse button gives the position.
+        touch_position_v2 = Input.touchCount >= 1 ? Input.GetTouch(0).position : (Vector2)Input.mousePosition;
         touch_position_v3 = new Vector3(touch_position_v2.x, touch_position_v2.y, 0f);//Screen을 World로 바꿔줘야해서 Vector3로 Vector2 변환후 이용
 
         Ray my_ray = main_camera.ScreenPointToRay(touch_position_v3);

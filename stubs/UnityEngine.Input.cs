@@ -75,16 +75,20 @@ namespace UnityEngine
     public static class Input
     {
         static Vector2? finger;
+        static Vector2? mouse;
         static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
         public static int touchCount => finger == null ? 0 : 1;
         public static Touch GetTouch(int index) =>
             index < touchCount ? new Touch { position = finger.Value } : throw new ArgumentException("Index out of bounds.");
-        public static bool GetMouseButton(int button) => false;
+        public static bool GetMouseButton(int button) => button == 0 && mouse != null;
+        public static Vector3 mousePosition => mouse ?? Vector2.zero;
         public static bool GetKeyDown(KeyCode key) => pressed.Contains(key);
 
         // A finger held on the screen at a point, or lifted with null.
         public static void set_touch(Vector2? position) => finger = position;
+        // The left mouse button held at a point, or let go with null.
+        public static void set_mouse(Vector2? position) => mouse = position;
         // Down for the next frame only.
         public static void press_key(KeyCode key) => pressed.Add(key);
         internal static void end_frame() => pressed.Clear();

@@ -213,6 +213,11 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent) => type = requiredComponent;
     }
 
+    public static class Mathf
+    {
+        public static float Max(float a, float b) => Math.Max(a, b);
+    }
+
     public static class Time
     {
         public static float deltaTime { get; internal set; }
@@ -220,13 +225,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The stand-in's frame loop, driven by the host or a test at 60 frames a second: trigger
-    /// contacts, Start, Update, invokes, coroutines and animation events, then the end of the
+    /// The stand-in's frame loop, driven by the host or a test at 60 frames a second (a test may
+    /// set another rate): trigger contacts, Start, Update, invokes, coroutines and animation events, then the end of the
     /// frame, where destroyed objects go and a loaded scene replaces the old one.
     /// </summary>
     public static class Engine
     {
-        public const int frame_rate = 60;
+        public static int frame_rate = 60;
         public static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<(MonoBehaviour owner, string method, double at)> invokes =
@@ -252,7 +257,9 @@ namespace UnityEngine
             Physics2D.touching.Clear();
             SceneManager.pending = null;
             Time.timeScale = 1f;
+            frame_rate = 60;
             Input.set_touch(null);
+            Input.set_mouse(null);
         }
 
         public static void run(float seconds)

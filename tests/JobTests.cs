@@ -250,6 +250,16 @@ public class JobTests : Game {
         Program.swipe("red_car", true);
         Engine.run(0.5f);
         Assert.Equal(1, red.line);
+
+        // 마우스로 끌어도 같은 스와이프
+        Vector3 at = Camera.main.WorldToScreenPoint(red.transform.position);
+        Input.set_mouse(at);
+        Engine.frame();
+        Input.set_mouse(new Vector2(at.x + 20f, at.y));
+        Engine.frame();
+        Input.set_mouse(null);
+        Engine.run(0.5f);
+        Assert.Equal(2, red.line);
     }
 
     [Theory]
@@ -298,6 +308,20 @@ public class JobTests : Game {
         Assert.True(seen.Count > 1);
         Assert.Equal(start_speed + 0.015f, mgr.speed, 4);
         Assert.Equal(0.8f, pool.create_time, 4);
+
+        // 30 프레임에서도 같은 속도로 내려옴
+        Transform road = find<Transform>("BackGround");
+        Transform newest = Object.FindObjectsOfType<EnemyCtrl>().OrderBy(e => e.transform.position.y).Last().transform;
+        float road_y = road.position.y, newest_y = newest.position.y;
+        Engine.frame_rate = 30;
+        Engine.run(0.5f);
+        Assert.Equal(road_y - mgr.speed * 30f, road.position.y, 3);
+        Assert.Equal(newest_y - mgr.speed * 30f, newest.position.y, 3);
+
+        // 생성 간격은 0.2초에서 멈춤
+        pool.level_up_time = 1f;
+        Engine.run(14f);
+        Assert.Equal(0.2f, pool.create_time, 4);
     }
 
     [Fact]
