@@ -226,8 +226,9 @@ namespace UnityEngine
 
     /// <summary>
     /// The stand-in's frame loop, driven by the host or a test at 60 frames a second (a test may
-    /// set another rate): trigger contacts, Start, Update, invokes, coroutines and animation events, then the end of the
-    /// frame, where destroyed objects go and a loaded scene replaces the old one.
+    /// set another rate): trigger contacts, Start, Update, invokes, coroutines and animation
+    /// events, then the end of the frame, where destroyed objects go and a loaded scene replaces
+    /// the old one.
     /// </summary>
     public static class Engine
     {
