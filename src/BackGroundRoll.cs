@@ -19,7 +19,7 @@ public class BackGroundRoll : MonoBehaviour
         {
             // speed is a distance per sixtieth of a second, so scrolling keeps its pace at any
             // frame rate.
-            this.transform.Translate(0f, 0f - GameMgr.instance.speed * 60f * Time.deltaTime, 0f);
+            this.transform.Translate(0f, -GameMgr.instance.speed * 60f * Time.deltaTime, 0f);
         }
     }
     /// <summary>

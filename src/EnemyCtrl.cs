@@ -22,7 +22,7 @@ public class EnemyCtrl : MonoBehaviour
         {
             // speed is a distance per sixtieth of a second, so the fall is the same at any frame
             // rate.
-            this.transform.Translate(0f, 0f - GameMgr.instance.speed * 60f * Time.deltaTime, 0f);
+            this.transform.Translate(0f, -GameMgr.instance.speed * 60f * Time.deltaTime, 0f);
         }
     }
     private void OnTriggerEnter2D(Collider2D coll)
