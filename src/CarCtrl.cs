@@ -81,8 +81,7 @@ public class CarCtrl : MonoBehaviour
     /// </summary>
     public void line_swipe(int direction)
     {
-        int line_swipe_dir = direction;
-        swipe_possible_check(line_swipe_dir);
+        swipe_possible_check(direction);
         if (swipe_possible)
         {
             // Set before the move starts, so a later crash finds the car that was swiped last.
@@ -117,7 +116,7 @@ public class CarCtrl : MonoBehaviour
         // Moves only while a direction flag is set and the car has not reached its target lane.
         if (!stop)
         {
-            if ((move_left || move_right))
+            if (move_left || move_right)
             {
                 car_swipe();
             }
@@ -482,9 +481,9 @@ public class CarCtrl : MonoBehaviour
     /// <summary>
     /// Sets swipe_possible for left (1) and right (2). Any other input keeps the previous result.
     /// </summary>
-    void swipe_possible_check(int i)
+    void swipe_possible_check(int direction)
     {
-        if (i == 1)
+        if (direction == 1)
         {
             if (line == 1)//왼쪽 스와이프라면 라인이 1일땐 스와이프 못함
             {
@@ -495,7 +494,7 @@ public class CarCtrl : MonoBehaviour
                 swipe_possible = true;
             }
         }
-        if (i == 2)
+        if (direction == 2)
         {
             if (line == last_line)//오른쪽 스와이프라면 마지막 라인일떈 스와이프 못함
             {
