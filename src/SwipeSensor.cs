@@ -17,7 +17,7 @@ public class SwipeSensor : MonoBehaviour
     Camera main_camera;
     GameObject touching_object;
 
-    swipe_direction sd;
+    swipe_direction direction;
 
     Vector2 touch_position_v2;
     Vector3 touch_position_v3;
@@ -90,11 +90,11 @@ public class SwipeSensor : MonoBehaviour
                             swipe = true;
                             if (touch_position_v3.x - start_touch_position.x >= 1)
                             {
-                                sd = swipe_direction.right;
+                                direction = swipe_direction.right;
                             }
                             else if (touch_position_v3.x - start_touch_position.x <= -1)
                             {
-                                sd = swipe_direction.left;
+                                direction = swipe_direction.left;
                             }
                             swipe_processing();
                         }
@@ -105,7 +105,7 @@ public class SwipeSensor : MonoBehaviour
     }
     void swipe_processing()
     {
-        switch (sd)
+        switch (direction)
         {
             case swipe_direction.left:
                 {
