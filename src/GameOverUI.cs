@@ -251,7 +251,7 @@ public class GameOverUI : MonoBehaviour {
 
         // Without a sign-in, click_rank is set so GPGSMgr can open the leaderboard after SignIn
         // finishes.
-        if (!(GameMgr.instance.gpgs_login)) { // 구글 로그인 안되어있으면
+        if (!GameMgr.instance.gpgs_login) { // 구글 로그인 안되어있으면
             GPGSMgr.SetActive(true);
             GPGSMgr.GetComponent<GPGSMgr>().click_rank = true;
             GPGSMgr.GetComponent<GPGSMgr>().SignIn();

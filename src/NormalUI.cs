@@ -85,7 +85,7 @@ public class NormalUI : MonoBehaviour {
             Destroy(GameObject.FindWithTag("SFX"), 0f);             // Destroy 후 한번만 재생
         }
 
-        if (!(GameMgr.instance.game_over)) {
+        if (!GameMgr.instance.game_over) {
             if (Input.GetKeyDown(KeyCode.Escape)) {
                 if (GameMgr.instance.timescale_state) {
                     if (!on_coroutine_running) {
@@ -165,8 +165,8 @@ public class NormalUI : MonoBehaviour {
             Time.timeScale = 0f;        // PAUSE
 
             // 백업
-            GameObject[] GetBGM = GameObject.FindGameObjectsWithTag("BGM");
-            foreach (GameObject obj in GetBGM) {
+            GameObject[] BGM = GameObject.FindGameObjectsWithTag("BGM");
+            foreach (GameObject obj in BGM) {
                 // If several BGM objects exist, only the last one found is kept for the resume
                 // step, though all are hidden.
                 bgm_backup = obj;
