@@ -39,8 +39,8 @@ public class NormalUI : MonoBehaviour {
     private bool    on_coroutine_running;           // 코루틴 중첩 방지 체크용
 
     void Start() {
-        SoundMgr.instance.play_sfx_(transform.position, SoundMgr.instance.voice_start_sfx);     // 보이스 플레이
-        SoundMgr.instance.play_sfx_(transform.position, SoundMgr.instance.voice_start_sfx);     // 보이스 플레이
+        SoundMgr.instance.play_voice(transform.position, SoundMgr.instance.voice_start_sfx);    // 보이스 플레이
+        SoundMgr.instance.play_voice(transform.position, SoundMgr.instance.voice_start_sfx);    // 보이스 플레이
         GameMgr.instance.score = 0;
         GameMgr.instance.voice_playing = false;                   // 보이스 재생중(여부) false
 

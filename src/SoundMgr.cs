@@ -43,7 +43,7 @@ public class SoundMgr : MonoBehaviour {
     }
 
     // 보이스
-    public void play_sfx_(Vector3 pos, AudioClip clip) {
+    public void play_voice(Vector3 pos, AudioClip clip) {
         if (!GameMgr.instance.sound_off) {
             voices.Add(play(pos, clip, "SFX", false, 1f));
         }
